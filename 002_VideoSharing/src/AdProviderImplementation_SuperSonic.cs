@@ -1,0 +1,272 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProviderImplementationBase
+{
+	public string appKey;
+
+	public bool useOfferwall;
+
+	public bool useRewardedVideos;
+
+	public bool useInterstitials;
+
+	private bool _isInitialized;
+
+	private string _userID;
+
+	private bool isPaused;
+
+	private bool _wasInterstitialReceived;
+
+	/// <summary>
+	/// Unity message. SDK pause/resume is forwarded only after Init. Credits are requested again
+	/// only on a paused-to-resumed change, so repeated resume messages don't re-query.
+	/// </summary>
+	private void OnApplicationPause(bool isPaused)
+	{
+		if (_isInitialized)
+		{
+			if (isPaused)
+			{
+				Supersonic.Agent.onPause();
+			}
+			else
+			{
+				Supersonic.Agent.onResume();
+			}
+			if (this.isPaused && !isPaused)
+			{
+				this.isPaused = false;
+				FirePendingOfferwallEvents();
+			}
+			else if (!this.isPaused)
+			{
+				if (isPaused)
+				{
+					this.isPaused = true;
+				}
+			}
+		}
+	}
+
+	private void _GetOfferwallCreditsFailEvent(SupersonicError error)
+	{
+		Debug.Log("Supersonic: _GetOfferwallCreditsFailEvent: " + error.ToString());
+	}
+
+	/// <summary>
+	/// Throws if either key is missing or a value won't convert to int. credits is this award and
+	/// totalCredits the running total.
+	/// </summary>
+	private void _OfferwallAdCreditedEvent(Dictionary<string, object> dict)
+	{
+		int credits = Convert.ToInt32(dict["credits"]);
+		int totalCredits = Convert.ToInt32(dict["totalCredits"]);
+		Debug.Log("Supersonic: OfferwallAdCreditedEvent, current credits = " + credits + " totalCredits = " + totalCredits);
+		// No reward is delivered when nothing is subscribed.
+		if (TordeRel.AdProvider.AdProvider.OnRewardPlayer != null)
+		{
+			TordeRel.AdProvider.AdProvider.OnRewardPlayer(new TordeRel.AdProvider.PlayerReward("credits", credits, totalCredits));
+		}
+		return;
+	}
+
+	private void _OfferwallShowFailEvent(SupersonicError error)
+	{
+		Debug.Log("Supersonic: _OfferwallShowFailEvent: " + error.ToString());
+	}
+
+	private void _OfferwallOpenedEvent()
+	{
+		Debug.Log("Supersonic: _OfferwallOpenedEvent");
+		return;
+	}
+
+	private void _OfferwallInitFailEvent(SupersonicError error)
+	{
+		Debug.Log("Supersonic: _OfferwallInitFailEvent: " + error.ToString());
+	}
+
+	private void _OfferwallClosedEvent()
+	{
+		Debug.Log("Supersonic: _OfferwallClosedEvent");
+		return;
+	}
+
+	private void _OfferwallInitSuccessEvent()
+	{
+		Debug.Log("Supersonic: _OfferwallInitSuccessEvent");
+		// Each init success starts a separate polling run.
+		base.StartCoroutine(PollOfferwallCredits());
+		return;
+	}
+
+	public override void Init()
+	{
+		Debug.Log("Supersonic: Init Ad Provider Supersonic");
+		// Guard keeps InitBase from running twice.
+		if (!_isInitialized)
+		{
+			_isInitialized = true;
+			InitBase();
+		}
+		return;
+	}
+
+	public override void DeInit()
+	{
+		if (_isInitialized)
+		{
+			_isInitialized = false;
+		}
+		return;
+	}
+
+	private void _InterstitialInitFailEvent(SupersonicError error)
+	{
+		Debug.Log("Supersonic:_InterstitialInitFailEvent: " + error);
+		return;
+	}
+
+	private void _InterstitialInitSuccessEvent()
+	{
+		Debug.Log("Supersonic:_InterstitialInitSuccessEvent");
+		return;
+	}
+
+	private void _InterstitialAvailabilityEvent(bool obj)
+	{
+		Debug.Log("Supersonic: _InterstitialAvailabilityEvent");
+		// The availability value is not checked. Any availability event enables showing.
+		_wasInterstitialReceived = true;
+		return;
+	}
+
+	private void _ShowInterstitial(string location)
+	{
+		// Does nothing until an availability event has arrived. The location is unused.
+		if (_wasInterstitialReceived)
+		{
+			Supersonic.Agent.showInterstitial();
+		}
+		return;
+	}
+
+	protected override void _ShowFullscreenAd(string internalLocationID)
+	{
+		_ShowInterstitial(internalLocationID);
+		return;
+	}
+
+	protected override bool _HasCachedFullscreenAd(string internalLocationID)
+	{
+		return false;
+	}
+
+	protected override void _CacheFullscreenAd(string internalLocationID)
+	{
+		return;
+	}
+
+	public override TordeRel.AdProvider.AdProviderImplementationFeatures GetSupportedFeatures()
+	{
+		TordeRel.AdProvider.AdProviderImplementationFeatures result = new TordeRel.AdProvider.AdProviderImplementationFeatures();
+		result.supportsFullscreenAds = true;
+		result.supportsOfferwall = true;
+		return result;
+	}
+
+	public override void ReportIAPState(TordeRel.AdProvider.AdProvider.InAppPurchase iap, TordeRel.AdProvider.AdProvider.InAppPurchaseState state)
+	{
+		return;
+	}
+
+	public override bool HasCachedMoreApps()
+	{
+		return false;
+	}
+
+	public override void CacheMoreApps()
+	{
+		return;
+	}
+
+	public override void ShowMoreApps()
+	{
+		return;
+	}
+
+	public override void CacheBanner(TordeRel.AdProvider.BannerPlacement placement)
+	{
+		return;
+	}
+
+	public override void ShowBanner()
+	{
+		return;
+	}
+
+	public override void HideBanner()
+	{
+		return;
+	}
+
+	public override void RefreshBanner()
+	{
+		return;
+	}
+
+	public override void ShowOfferwall()
+	{
+		if (_isInitialized)
+		{
+			Debug.Log("Supersonic: ShowOfferwall");
+			Supersonic.Agent.showOfferwall();
+		}
+		return;
+	}
+
+	public override void FirePendingOfferwallEvents()
+	{
+		// Base events fire first, then credits are queried, and only after Init.
+		base.FirePendingOfferwallEvents();
+		if (_isInitialized)
+		{
+			Debug.Log("Supersonic: getOfferwallCredits");
+			Supersonic.Agent.getOfferwallCredits();
+		}
+		return;
+	}
+
+	public override bool IsOfferwallAvailable()
+	{
+		// Reports false before Init without calling the SDK.
+		if (!_isInitialized)
+		{
+			return false;
+		}
+		return Supersonic.Agent.isOfferwallAvailable();
+	}
+
+	/// <summary>
+	/// Five credit queries, at 1, 4, 14, 44 and 104 seconds after start, then it stops. Stops early
+	/// if this object is destroyed or deactivated.
+	/// </summary>
+	private IEnumerator PollOfferwallCredits()
+	{
+		yield return new UnityEngine.WaitForSeconds(1f);
+		FirePendingOfferwallEvents();
+		yield return new UnityEngine.WaitForSeconds(3f);
+		FirePendingOfferwallEvents();
+		yield return new UnityEngine.WaitForSeconds(10f);
+		FirePendingOfferwallEvents();
+		yield return new UnityEngine.WaitForSeconds(30f);
+		FirePendingOfferwallEvents();
+		yield return new UnityEngine.WaitForSeconds(60f);
+		FirePendingOfferwallEvents();
+		yield break;
+	}
+}
