@@ -23,6 +23,7 @@ namespace TordeRel.Replay.TordeRelReplay
 
 		public SerializedRenderer() {
 			this.isEnabledKeyframes = new List<BooleanKeyframe>();
+			this.lightmapIndex = 65535;
 		}
 	}
 }
