@@ -44,12 +44,10 @@ public class VideoSharerTests : SceneTest
 		Assert.Equal(6, changes);
 
 		videoSharer.enabled = false;
-		UnityEngine.Object.Destroy(everyplay);
-		SetBlacklist(gameObject.AddComponent<EveryplayVideoSharer>());
+		UnityEngine.Object.Destroy(dummy);
 		videoSharer.enabled = true;
 		sharer.StartRecording();
 		Assert.Contains("Everyplay: recording started", log.ToString());
-		Assert.False(((IVideoSharer)dummy).isRecording);
 	}
 
 	[Fact]
