@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using TordeRel;
+using TordeRel.Replay;
 using TordeRel.VideoSharing;
 using UnityEngine;
 
@@ -8,6 +10,8 @@ using UnityEngine;
 public static class Program
 {
 	private static IVideoSharer videoSharer;
+
+	private static GameObject vehicle;
 
 	public static void Main(string[] args)
 	{
@@ -42,10 +46,19 @@ public static class Program
 			case "click": Engine.Click(argument); break;
 			case "sharers": BuildSharerScene(words.Skip(1).ToArray()); break;
 			case "record": typeof(IVideoSharer).GetMethod(words[1] == "share" ? "ShowSharingInterface" : words[1] + "Recording", BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase).Invoke(videoSharer, null); break;
-			case "level": Engine.Broadcast("OnLevelWasLoaded", int.Parse(words[2])); break;
+			case "level": if (vehicle != null) { ServiceRegistry.Get<IBinding<Level>>().Data = new Level { levelPackage = new LevelPackage { index = int.Parse(words[1]) }, index = int.Parse(words[2]) }; } Engine.Broadcast("OnLevelWasLoaded", int.Parse(words[2])); break;
+			case "game": BuildGameScene(); break;
+			case "state": ServiceRegistry.Get<LevelStateMachine>().ChangeState(Enum.Parse<LevelState>(argument, true)); break;
+			case "points": ServiceRegistry.Get<Scoring>().Add(int.Parse(argument)); Console.WriteLine("score " + ServiceRegistry.Get<Scoring>().totalScore); break;
+			case "move": vehicle.transform.position = new Vector3(float.Parse(words[1]), float.Parse(words[2]), float.Parse(words[3])); break;
+			case "where": Console.WriteLine("vehicle at " + vehicle.transform.position); break;
+			case "autorecord": ServiceRegistry.Get<Options>().isAutomaticVideoRecordingEnabled.value = argument == "on"; break;
+			case "share": ServiceRegistry.Get<VideoSharing>().Share(); break;
+			case "load": ServiceRegistry.Get<ReplaySavegameStorage>().folder = words[1]; ServiceRegistry.Get<ReplaySavegameLoader>().Load(words[2]); break;
+			case "application": Engine.Broadcast("OnApplicationPause", argument == "pause"); break;
 			case "windows": new GameObject("Windows").AddComponent<WindowsVideoSharer>().replayPath = argument; new GameObject("Button").AddComponent<WindowsOpenExplorerButton>(); break;
 			case "press": GameObject.Find(argument).SendMessage("OnMouseUpAsButton"); break;
-			case "status": Console.WriteLine("recording " + videoSharer.isRecording + ", paused " + videoSharer.isPaused + ", has recording " + videoSharer.hasRecording + ", supported " + videoSharer.isSupportedPlatform + ", enabled " + videoSharer.isRecordingEnabled); break;
+			case "status": if (vehicle != null) { VideoSharing videoSharing = ServiceRegistry.Get<VideoSharing>(); Console.WriteLine("video of this run " + videoSharing.hasVideoOfCurrentRun + ", recording replay video " + videoSharing.isRecordingReplayVideo + ", duration " + videoSharing.recordingDuration + " s"); } Console.WriteLine("recording " + videoSharer.isRecording + ", paused " + videoSharer.isPaused + ", has recording " + videoSharer.hasRecording + ", supported " + videoSharer.isSupportedPlatform + ", enabled " + videoSharer.isRecordingEnabled); break;
 			default: Console.WriteLine("unknown action: " + words[0]); break;
 		}
 	}
@@ -71,6 +84,19 @@ public static class Program
 		gameObject.AddComponent<FirstSupportedVideoSharerSelector>();
 		videoSharer = gameObject.AddComponent<VideoSharer>();
 		Watch(videoSharer);
+	}
+
+	/// <summary>
+	/// The game scene: the vehicle, and the start's GameObject; one frame lets the services initialize.
+	/// </summary>
+	private static void BuildGameScene()
+	{
+		vehicle = new GameObject("Vehicle");
+		new GameObject("Application").AddComponent<BridgeConstructorApplication>();
+		ServiceRegistry.Get<ReplayRecording>().recordedObjects.Add(vehicle);
+		videoSharer = ServiceRegistry.Get<IVideoSharer>();
+		Watch(videoSharer);
+		Engine.PlayFrame();
 	}
 
 	private static void Watch(IVideoSharer sharer)

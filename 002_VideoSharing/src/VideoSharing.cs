@@ -248,6 +248,11 @@ public class VideoSharing : InitializationBehaviour
 		{
 			if (hasVideoOfCurrentRun && videoSharer.hasRecording)
 			{
+				// A run's recording that is still going (on the finish screen) ends its timer here.
+				if (!videoSharer.isStopped)
+				{
+					StopTimer();
+				}
 				videoSharer.StopRecording();
 				SetMetadata();
 				videoSharer.ShowSharingInterface();

@@ -1,0 +1,9 @@
+/// <summary>
+/// A level of a level package.
+/// </summary>
+public class Level
+{
+	public LevelPackage levelPackage;
+
+	public int index;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A package of levels.
+/// </summary>
+public class LevelPackage
+{
+	public int index;
+}

@@ -1,0 +1,7 @@
+namespace TordeRel
+{
+	public class Binding<T> : IBinding<T>
+	{
+		public T Data { get; set; }
+	}
+}
