@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using TordeRel;
+using TordeRel.AdProvider;
 using TordeRel.Replay;
 using TordeRel.VideoSharing;
 using UnityEngine;
@@ -13,8 +14,18 @@ public static class Program
 
 	private static GameObject vehicle;
 
+	private static string[] adArguments;
+
+	private static AdProviderImplementationBase adProvider;
+
+	/// <summary>
+	/// The arguments name the game scene's ad implementation: `supersonic APPKEY` or `ogury`.
+	/// </summary>
 	public static void Main(string[] args)
 	{
+		adArguments = args;
+		AdProvider.OnRewardPlayer += reward => Console.WriteLine("game: reward " + reward.kind + " " + reward.credits + ", total " + reward.totalCredits);
+		AdProvider.OnFullscreenAdNotAvailable += location => Console.WriteLine("game: fullscreen ad at " + location + " not available");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -55,6 +66,9 @@ public static class Program
 			case "autorecord": ServiceRegistry.Get<Options>().isAutomaticVideoRecordingEnabled.value = argument == "on"; break;
 			case "share": ServiceRegistry.Get<VideoSharing>().Share(); break;
 			case "load": ServiceRegistry.Get<ReplaySavegameStorage>().folder = words[1]; ServiceRegistry.Get<ReplaySavegameLoader>().Load(words[2]); break;
+			case "offerwall": adProvider.ShowOfferwall(); break;
+			case "owe": Supersonic.Agent.OweCredits(int.Parse(argument)); break;
+			case "fullscreen": adProvider.ShowFullscreenAd(argument); break;
 			case "application": Engine.Broadcast("OnApplicationPause", argument == "pause"); break;
 			case "windows": new GameObject("Windows").AddComponent<WindowsVideoSharer>().replayPath = argument; new GameObject("Button").AddComponent<WindowsOpenExplorerButton>(); break;
 			case "press": GameObject.Find(argument).SendMessage("OnMouseUpAsButton"); break;
@@ -87,12 +101,26 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The game scene: the vehicle, and the start's GameObject; one frame lets the services initialize.
+	/// The game scene: the vehicle, and the start's GameObject; with the ad implementation named
+	/// on the command line; one frame lets the services initialize.
 	/// </summary>
 	private static void BuildGameScene()
 	{
 		vehicle = new GameObject("Vehicle");
-		new GameObject("Application").AddComponent<BridgeConstructorApplication>();
+		GameObject application = new GameObject("Application");
+		if (adArguments.Length > 0 && adArguments[0] == "supersonic")
+		{
+			AdProviderImplementation_Supersonic supersonic = application.AddComponent<AdProviderImplementation_Supersonic>();
+			supersonic.appKey = adArguments[1];
+			supersonic.useOfferwall = true;
+			supersonic.useInterstitials = true;
+		}
+		else if (adArguments.Length > 0 && adArguments[0] == "ogury")
+		{
+			application.AddComponent<AdProviderImplementation_Ogury>();
+		}
+		application.AddComponent<BridgeConstructorApplication>();
+		adProvider = application.GetComponent<AdProviderImplementationBase>();
 		ServiceRegistry.Get<ReplayRecording>().recordedObjects.Add(vehicle);
 		videoSharer = ServiceRegistry.Get<IVideoSharer>();
 		Watch(videoSharer);

@@ -116,6 +116,32 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 		return;
 	}
 
+	/// <summary>
+	/// Attaches each handler to the SDK's matching event, then starts the SDK: the offerwall and the
+	/// interstitials where they are used.
+	/// </summary>
+	private void InitBase()
+	{
+		Supersonic.Agent.OfferwallInitSuccessEvent += _OfferwallInitSuccessEvent;
+		Supersonic.Agent.OfferwallInitFailEvent += _OfferwallInitFailEvent;
+		Supersonic.Agent.OfferwallOpenedEvent += _OfferwallOpenedEvent;
+		Supersonic.Agent.OfferwallClosedEvent += _OfferwallClosedEvent;
+		Supersonic.Agent.OfferwallShowFailEvent += _OfferwallShowFailEvent;
+		Supersonic.Agent.OfferwallAdCreditedEvent += _OfferwallAdCreditedEvent;
+		Supersonic.Agent.GetOfferwallCreditsFailEvent += _GetOfferwallCreditsFailEvent;
+		Supersonic.Agent.InterstitialInitSuccessEvent += _InterstitialInitSuccessEvent;
+		Supersonic.Agent.InterstitialInitFailEvent += _InterstitialInitFailEvent;
+		Supersonic.Agent.InterstitialAvailabilityEvent += _InterstitialAvailabilityEvent;
+		if (useOfferwall)
+		{
+			Supersonic.Agent.initOfferwall(appKey, _userID);
+		}
+		if (useInterstitials)
+		{
+			Supersonic.Agent.initInterstitial(appKey, _userID);
+		}
+	}
+
 	public override void DeInit()
 	{
 		if (_isInitialized)

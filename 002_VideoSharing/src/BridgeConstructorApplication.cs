@@ -1,12 +1,14 @@
 using System.Collections;
 using TordeRel;
+using TordeRel.AdProvider;
 using TordeRel.Replay;
 using TordeRel.VideoSharing;
 using UnityEngine;
 
 /// <summary>
 /// The start, the one component that a scene needs: creates and registers the game's services and
-/// video sharing. Raises ApplicationPauseEvent from Unity's OnApplicationPause message.
+/// video sharing, and inits the ad implementations that the scene put beside it. Raises
+/// ApplicationPauseEvent from Unity's OnApplicationPause message.
 /// </summary>
 public class BridgeConstructorApplication : InitializationBehaviour
 {
@@ -31,6 +33,10 @@ public class BridgeConstructorApplication : InitializationBehaviour
 		videoSharerObject.AddComponent<FirstSupportedVideoSharerSelector>();
 		ServiceRegistry.Register<IVideoSharer>(videoSharerObject.AddComponent<VideoSharer>());
 		gameObject.AddComponent<VideoSharing>();
+		foreach (AdProviderImplementationBase adProviderImplementation in GetComponents<AdProviderImplementationBase>())
+		{
+			adProviderImplementation.Init();
+		}
 	}
 
 	private void OnApplicationPause(bool isPaused)

@@ -1,0 +1,9 @@
+namespace TordeRel.AdProvider
+{
+	public class AdProviderImplementationFeatures
+	{
+		public bool supportsFullscreenAds;
+
+		public bool supportsOfferwall;
+	}
+}

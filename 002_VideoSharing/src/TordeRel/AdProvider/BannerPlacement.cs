@@ -1,0 +1,9 @@
+namespace TordeRel.AdProvider
+{
+	/// <summary>
+	/// Where a banner is shown.
+	/// </summary>
+	public enum BannerPlacement
+	{
+	}
+}
