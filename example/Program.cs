@@ -41,7 +41,7 @@ public static class Program
 			}
 			catch (Exception exception)
 			{
-				Console.WriteLine("error: " + exception.Message);
+				Console.WriteLine("error: " + exception.GetBaseException().Message);
 			}
 		}
 	}
