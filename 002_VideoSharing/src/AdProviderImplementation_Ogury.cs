@@ -23,7 +23,6 @@ public class AdProviderImplementation_Ogury : TordeRel.AdProvider.AdProviderImpl
 		// No guard, so each Init call starts the SDK again. _isInitialized is set before that
 		// call.
 		WPresage.Initialize();
-		return;
 	}
 
 	public override void DeInit()
@@ -32,7 +31,6 @@ public class AdProviderImplementation_Ogury : TordeRel.AdProvider.AdProviderImpl
 		{
 			_isInitialized = false;
 		}
-		return;
 	}
 
 	/// <summary>
@@ -43,19 +41,16 @@ public class AdProviderImplementation_Ogury : TordeRel.AdProvider.AdProviderImpl
 	{
 		UnityEngine.Debug.Log("Ogury: onAdNotFound");
 		_NotifyLastFullScreenAdNotAvailable();
-		return;
 	}
 
 	public void OnAdFound()
 	{
 		UnityEngine.Debug.Log("Ogury: onAdFound");
-		return;
 	}
 
 	public void OnAdClosed()
 	{
 		UnityEngine.Debug.Log("Ogury: onAdClosed");
-		return;
 	}
 
 	public void ShowInterstitial(string location)
@@ -63,24 +58,20 @@ public class AdProviderImplementation_Ogury : TordeRel.AdProvider.AdProviderImpl
 		UnityEngine.Debug.Log("Ogury: ShowInterstitial");
 		// Passes this as the handler so the OnAd* callbacks return here. The location is ignored.
 		WPresage.AdToServe("interstitial", this);
-		return;
 	}
 
 	public void CacheInterstitial(string location)
 	{
-		return;
 	}
 
 	protected override void _CacheFullscreenAd(string internalLocationID)
 	{
 		CacheInterstitial(internalLocationID);
-		return;
 	}
 
 	protected override void _ShowFullscreenAd(string internalLocationID)
 	{
 		ShowInterstitial(internalLocationID);
-		return;
 	}
 
 	/// <summary>
@@ -100,7 +91,6 @@ public class AdProviderImplementation_Ogury : TordeRel.AdProvider.AdProviderImpl
 
 	public override void ReportIAPState(TordeRel.AdProvider.AdProvider.InAppPurchase iap, TordeRel.AdProvider.AdProvider.InAppPurchaseState state)
 	{
-		return;
 	}
 
 	public override bool HasCachedMoreApps()
@@ -110,36 +100,29 @@ public class AdProviderImplementation_Ogury : TordeRel.AdProvider.AdProviderImpl
 
 	public override void CacheMoreApps()
 	{
-		return;
 	}
 
 	public override void ShowMoreApps()
 	{
-		return;
 	}
 
 	public override void CacheBanner(TordeRel.AdProvider.BannerPlacement placement)
 	{
-		return;
 	}
 
 	public override void ShowBanner()
 	{
-		return;
 	}
 
 	public override void HideBanner()
 	{
-		return;
 	}
 
 	public override void RefreshBanner()
 	{
-		return;
 	}
 
 	public override void ShowOfferwall()
 	{
-		return;
 	}
 }

@@ -71,7 +71,6 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 		{
 			TordeRel.AdProvider.AdProvider.OnRewardPlayer(new TordeRel.AdProvider.PlayerReward("credits", credits, totalCredits));
 		}
-		return;
 	}
 
 	private void _OfferwallShowFailEvent(SupersonicError error)
@@ -82,7 +81,6 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 	private void _OfferwallOpenedEvent()
 	{
 		Debug.Log("Supersonic: _OfferwallOpenedEvent");
-		return;
 	}
 
 	private void _OfferwallInitFailEvent(SupersonicError error)
@@ -93,15 +91,13 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 	private void _OfferwallClosedEvent()
 	{
 		Debug.Log("Supersonic: _OfferwallClosedEvent");
-		return;
 	}
 
 	private void _OfferwallInitSuccessEvent()
 	{
 		Debug.Log("Supersonic: _OfferwallInitSuccessEvent");
 		// Each init success starts a separate polling run.
-		base.StartCoroutine(PollOfferwallCredits());
-		return;
+		StartCoroutine(PollOfferwallCredits());
 	}
 
 	public override void Init()
@@ -113,7 +109,6 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 			_isInitialized = true;
 			InitBase();
 		}
-		return;
 	}
 
 	/// <summary>
@@ -148,27 +143,23 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 		{
 			_isInitialized = false;
 		}
-		return;
 	}
 
 	private void _InterstitialInitFailEvent(SupersonicError error)
 	{
 		Debug.Log("Supersonic:_InterstitialInitFailEvent: " + error);
-		return;
 	}
 
 	private void _InterstitialInitSuccessEvent()
 	{
 		Debug.Log("Supersonic:_InterstitialInitSuccessEvent");
-		return;
 	}
 
-	private void _InterstitialAvailabilityEvent(bool obj)
+	private void _InterstitialAvailabilityEvent(bool isAvailable)
 	{
 		Debug.Log("Supersonic: _InterstitialAvailabilityEvent");
 		// The availability value is not checked. Any availability event enables showing.
 		_wasInterstitialReceived = true;
-		return;
 	}
 
 	private void _ShowInterstitial(string location)
@@ -178,13 +169,11 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 		{
 			Supersonic.Agent.showInterstitial();
 		}
-		return;
 	}
 
 	protected override void _ShowFullscreenAd(string internalLocationID)
 	{
 		_ShowInterstitial(internalLocationID);
-		return;
 	}
 
 	protected override bool _HasCachedFullscreenAd(string internalLocationID)
@@ -194,7 +183,6 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 
 	protected override void _CacheFullscreenAd(string internalLocationID)
 	{
-		return;
 	}
 
 	public override TordeRel.AdProvider.AdProviderImplementationFeatures GetSupportedFeatures()
@@ -207,7 +195,6 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 
 	public override void ReportIAPState(TordeRel.AdProvider.AdProvider.InAppPurchase iap, TordeRel.AdProvider.AdProvider.InAppPurchaseState state)
 	{
-		return;
 	}
 
 	public override bool HasCachedMoreApps()
@@ -217,32 +204,26 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 
 	public override void CacheMoreApps()
 	{
-		return;
 	}
 
 	public override void ShowMoreApps()
 	{
-		return;
 	}
 
 	public override void CacheBanner(TordeRel.AdProvider.BannerPlacement placement)
 	{
-		return;
 	}
 
 	public override void ShowBanner()
 	{
-		return;
 	}
 
 	public override void HideBanner()
 	{
-		return;
 	}
 
 	public override void RefreshBanner()
 	{
-		return;
 	}
 
 	public override void ShowOfferwall()
@@ -252,7 +233,6 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 			Debug.Log("Supersonic: ShowOfferwall");
 			Supersonic.Agent.showOfferwall();
 		}
-		return;
 	}
 
 	public override void FirePendingOfferwallEvents()
@@ -264,7 +244,6 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 			Debug.Log("Supersonic: getOfferwallCredits");
 			Supersonic.Agent.getOfferwallCredits();
 		}
-		return;
 	}
 
 	public override bool IsOfferwallAvailable()
@@ -283,16 +262,15 @@ public class AdProviderImplementation_Supersonic : TordeRel.AdProvider.AdProvide
 	/// </summary>
 	private IEnumerator PollOfferwallCredits()
 	{
-		yield return new UnityEngine.WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		FirePendingOfferwallEvents();
-		yield return new UnityEngine.WaitForSeconds(3f);
+		yield return new WaitForSeconds(3f);
 		FirePendingOfferwallEvents();
-		yield return new UnityEngine.WaitForSeconds(10f);
+		yield return new WaitForSeconds(10f);
 		FirePendingOfferwallEvents();
-		yield return new UnityEngine.WaitForSeconds(30f);
+		yield return new WaitForSeconds(30f);
 		FirePendingOfferwallEvents();
-		yield return new UnityEngine.WaitForSeconds(60f);
+		yield return new WaitForSeconds(60f);
 		FirePendingOfferwallEvents();
-		yield break;
 	}
 }
