@@ -269,31 +269,30 @@ public class VideoSharing : InitializationBehaviour
 	private void SetMetadata()
 	{
 		DateTime lastWriteTime;
-		int scoring;
+		int score;
 		if (replaySavegameForResult == null)
 		{
-			scoring = this.scoring.totalScore;
+			score = scoring.totalScore;
 			lastWriteTime = DateTime.Now;
 		}
 		else
 		{
-			scoring = replaySavegameForResult.score;
+			score = replaySavegameForResult.score;
 			lastWriteTime = replaySavegameForResult.lastWriteTime;
 		}
-		// DateTime.Now is already local, so only a saved replay time is converted here.
-		DateTime dateTime = lastWriteTime.ToLocalTime();
-		Level data = levelBinding.Data;
+		Level level = levelBinding.Data;
 		videoSharer.SetMetadata(new Dictionary<string, object>
 		{
 			{
 				"Level",
-				data.levelPackage.index + "-" + data.index
+				level.levelPackage.index + "-" + level.index
 			},
-			{ "Score", scoring },
+			{ "Score", score },
 			{ "Time", recordingDuration },
 			{
 				"Date",
-				dateTime.ToString()
+				// DateTime.Now is already local, so only a saved replay time is converted here.
+				lastWriteTime.ToLocalTime().ToString()
 			}
 		});
 	}

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TordeRel.VideoSharing;
 using UnityEngine;
 
 namespace TordeRel.VideoSharing
@@ -58,16 +57,16 @@ namespace TordeRel.VideoSharing
 				string deviceModel = SystemInfo.deviceModel;
 				for (int i = 0; i < blacklistedDevices.Length; i++)
 				{
-					string text = blacklistedDevices[i];
-					if (string.IsNullOrEmpty(text))
+					string prefix = blacklistedDevices[i];
+					if (string.IsNullOrEmpty(prefix))
 					{
 						continue;
 					}
 					// This is a prefix match: an entry "AB" matches the model "AB-12". Null or
 					// empty entries are skipped.
-					if (StringHelper.StartsWithFast(deviceModel, text))
+					if (StringHelper.StartsWithFast(deviceModel, prefix))
 					{
-						Debug.Log("Device model " + StringHelper.Quoted(deviceModel) + " matches explicit blacklist prefix " + StringHelper.Quoted(text) + ". Forcing deactivation of Everyplay!");
+						Debug.Log("Device model " + StringHelper.Quoted(deviceModel) + " matches explicit blacklist prefix " + StringHelper.Quoted(prefix) + ". Forcing deactivation of Everyplay!");
 						isBlacklisted = true;
 						return false;
 					}

@@ -1,4 +1,3 @@
-using TordeRel.VideoSharing;
 using UnityEngine;
 
 namespace TordeRel.VideoSharing
